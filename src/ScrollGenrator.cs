@@ -1,0 +1,54 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ScrollGenrator : MonoBehaviour {
+
+    public GameObject ScrollItemPrefab;
+    public Sprite[] ItemImageList;
+    public GameObject ScriptObject;
+    public string methodName;
+    public bool IsChildSpriteChange;
+    public GameObject SetToChild;
+    private int a;
+    private int previous;
+    
+    void Start () {
+        if (ItemImageList.Length > 0)
+        {
+            // Makes one button per sprite; a is 1-based after the increment, so sprite a - 1 is
+            // used.
+            while (a < ItemImageList.Length)
+            {
+                a++;
+                GameObject scrollItem = Instantiate(ScrollItemPrefab);
+                scrollItem.transform.SetParent(SetToChild.transform);
+
+                if(IsChildSpriteChange)
+                {
+                    scrollItem.transform.GetChild(0).GetComponent<Image>().sprite = ItemImageList[a - 1];
+                }
+                else
+                {
+                    scrollItem.GetComponent<Image>().sprite = ItemImageList[a - 1]; 
+                }
+                
+                scrollItem.GetComponent<RectTransform>().localScale = Vector3.one;
+                scrollItem.GetComponent<Button>();
+                // Names repeat the first sprite's name, e.g. "Gem1", "Gem2" for every item.
+                scrollItem.name = ItemImageList[0].name + "" + a;
+               
+                // Copies a so each listener keeps its own 1-based number instead of the final
+                // count.
+                int temp = a;
+                scrollItem.GetComponent<Button>().onClick.AddListener(() => ButtonClick(temp));
+            }
+        }
+	}
+	
+	public void ButtonClick(int val)
+    {
+        // Sends the 1-based item number to the named method on ScriptObject.
+        ScriptObject.SendMessage(methodName, val);
+    }
+   
+}
