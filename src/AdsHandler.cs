@@ -21,7 +21,7 @@ public class AdsHandler : MonoBehaviour
         get
         {
             if (instance == null)
-                instance = new AdsHandler();
+                instance = FindObjectOfType<AdsHandler>();
             return instance;
         }
     }
@@ -30,6 +30,7 @@ public class AdsHandler : MonoBehaviour
     {
     }
 
+    void Awake() { AppLovin.SetUnityAdListener(gameObject.name); }
    
     public void StartAds()
     {

@@ -2,6 +2,7 @@ using UnityEngine;
 using DG.Tweening;
 using UnityEngine.EventSystems;
 using System;
+using static DragForEggs;
 
 /// <summary>
 /// Clamped drag for a mixer or spoon. Stirring plays only while the item is strictly inside the
@@ -94,9 +95,9 @@ public class MixerDrag : MonoBehaviour {
                 }
                 if (type == MixerTyper.Spoon)
                 {
-                    // The spoon removes its MixerinRectDrag component and the mixer removes this
+                    // Spoon or mixer, the tool removes its own MixerDrag component, this
                     // one, which ends further drag handling.
-                    Destroy(gameObject.GetComponent(typeof(MixerinRectDrag))); //Destroy Mixer Spoon  object component if object already done its work
+                    Destroy(gameObject.GetComponent(typeof(MixerDrag))); //Destroy Mixer Spoon  object component if object already done its work
                 }
                 else if (type == MixerTyper.Mixer)
                 {
