@@ -99,7 +99,7 @@ public static class Commands
             return;
         }
         var t = go.transform;
-        Console.WriteLine(name + ": active " + go.activeInHierarchy + ", position " + t.position + ", scale " + t.localScale + ", rotation " + t.rotation);
+        Console.WriteLine(name + ": active " + go.activeInHierarchy + ", position " + t.position + ", scale " + t.localScale + ", rotation " + t.rotation + ", children " + t.childCount);
         foreach (var c in go.GetComponents<Component>().Where(c => !(c is Transform)))
         {
             var values = c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public).Select(f => (f.Name, f.GetValue(c)))

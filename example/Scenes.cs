@@ -217,7 +217,11 @@ public static class Scenes
         Pic("Hand121", 0, -12).AddComponent<Drag>();
         Sound("SlimeMixing");
         pour.Btns = EndButtons(pour.Home, pour.Rate, pour.Back);
-        foreach (var b in pour.Btns) b.SetActive(false);
+        foreach (var b in pour.Btns)
+        {
+            b.transform.localPosition += new Vector3(0, 8, 0);
+            b.SetActive(false);
+        }
     }
 
     static void Knead()

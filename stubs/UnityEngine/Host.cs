@@ -260,7 +260,7 @@ namespace UnityEngine
 
         static GameObject Copy(GameObject source, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(source.name) { tag = source.tag, active = source.active };
+            var go = new GameObject(source.name, source.transform.GetType()) { tag = source.tag, active = source.active };
             map[source] = go;
             map[source.transform] = go.transform;
             go.transform.localPosition = source.transform.localPosition;
