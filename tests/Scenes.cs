@@ -19,6 +19,10 @@ public class SceneJobs : Play
         Assert.True(Mathf.Abs(p.x - x) < 0.01f && Mathf.Abs(p.y - y) < 0.01f, name + " is at " + p);
     }
 
+    // The editor sets a script's private [SerializeField] fields.
+    static void Set(object script, string field, object value)
+        => script.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(script, value);
+
     // Consent given on the start screen, as every later scene expects (AdsHandler kept).
     void Consent(string scene)
     {
@@ -40,12 +44,12 @@ public class SceneJobs : Play
     {
         Advertisements.Instance.SetUserConsent(true);
         var splash = Get<SplashScreen>("Splash");
-        typeof(SplashScreen).GetField("MainMenuScene", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(splash, 9);
+        Set(splash, "MainMenuScene", 9);
         Run("wait 4.1");
         Assert.Equal("SlimeSelection", Scene);
         splash = new GameObject("Splash").AddComponent<SplashScreen>();
-        typeof(SplashScreen).GetField("isNameofLoadingScreen", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(splash, true);
-        typeof(SplashScreen).GetField("SceneName", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(splash, "SMScene11stick");
+        Set(splash, "isNameofLoadingScreen", true);
+        Set(splash, "SceneName", "SMScene11stick");
         Run("wait 4.1");
         Assert.Equal("SMScene11stick", Scene);
     }
@@ -110,8 +114,8 @@ public class SceneJobs : Play
         Run("tap LetsPlay");
         Assert.Equal("ActivityScreen2", Scene);
         Run("scene StartScreen1");
-        typeof(Policy).GetField("CallSceneWithName", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Get<Policy>("Policy"), true);
-        typeof(Policy).GetField("MainMenuSceneName", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Get<Policy>("Policy"), 3);
+        Set(Get<Policy>("Policy"), "CallSceneWithName", true);
+        Set(Get<Policy>("Policy"), "MainMenuSceneName", 3);
         Run("tap LetsPlay");
         Assert.Equal("SlimeSelection2", Scene);
     }

@@ -29,7 +29,7 @@ namespace UnityEngine.Advertisements
         public static void Initialize(string gameId, bool testMode)
         {
             isInitialized = true;
-            Debug.Log("ad: init Unity " + gameId + (testMode ? " (test)" : ""));
+            Debug.Log(("ad: init Unity " + gameId + (testMode ? " (test)" : "")).TrimEnd());
         }
 
         public static bool IsReady() => isSupported;
