@@ -8,11 +8,11 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCirc, InBack, OutBack, InOutQuint }
+    public enum Ease { Linear, OutQuad, InCirc, InBack, OutBack, InOutQuint }
 
     public enum LoopType { Restart, Yoyo }
 
-    public enum RotateMode { Fast, LocalAxisAdd }
+    public enum RotateMode { LocalAxisAdd }
 
     /// <summary>One running tween. Made by the DO... extension methods; configured by chaining.</summary>
     public class Tween
@@ -43,16 +43,12 @@ namespace DG.Tweening
 
         public Tween SetDelay(float delay) { delayLeft = delay; return this; }
         public Tween SetEase(Ease ease) { this.ease = ease; return this; }
-        public Tween SetEase(Ease ease, float overshoot) { this.ease = ease; this.overshoot = overshoot; return this; }
         /// <summary>The amplitude is the Back eases' overshoot; the period is for elastic eases, which are not used here.</summary>
-        public Tween SetEase(Ease ease, float amplitude, float period) { return SetEase(ease, amplitude); }
+        public Tween SetEase(Ease ease, float amplitude, float period) { overshoot = amplitude; return SetEase(ease); }
         /// <summary>-1 loops forever; 0 counts as 1.</summary>
         public Tween SetLoops(int loops) { this.loops = loops < 0 ? -1 : loops == 0 ? 1 : loops; return this; }
         public Tween SetLoops(int loops, LoopType loopType) { this.loopType = loopType; return SetLoops(loops); }
         public Tween OnComplete(TweenCallback action) { onComplete = action; return this; }
-
-        public void Kill() { killed = true; }
-        public bool IsActive() { return !killed; }
 
         /// <summary>Advances by dt seconds; false once the tween is over (completed, killed, or its target destroyed).</summary>
         internal bool Step(float dt)
@@ -92,11 +88,6 @@ namespace DG.Tweening
             switch (ease)
             {
                 case Ease.Linear: return t;
-                case Ease.InSine: return 1f - Mathf.Cos(t * Mathf.PI / 2f);
-                case Ease.OutSine: return Mathf.Sin(t * Mathf.PI / 2f);
-                case Ease.InOutSine: return -(Mathf.Cos(Mathf.PI * t) - 1f) / 2f;
-                case Ease.InQuad: return t * t;
-                case Ease.InOutQuad: return t < 0.5f ? 2f * t * t : 1f - (2f - 2f * t) * (2f - 2f * t) / 2f;
                 case Ease.InCirc: return 1f - (float)System.Math.Sqrt(System.Math.Max(0f, 1f - t * t));
                 case Ease.InBack: return t * t * ((s + 1f) * t - s);
                 case Ease.OutBack: { float u = t - 1f; return u * u * ((s + 1f) * u + s) + 1f; }
@@ -140,15 +131,6 @@ namespace DG.Tweening
                 if (!t.killed && !t.paused && ReferenceEquals(t.target, target)) { t.paused = true; n++; }
             return n;
         }
-
-        /// <summary>Stops every tween without completing it (for a host that resets its world); returns how many.</summary>
-        public static int KillAll()
-        {
-            int n = tweens.Count;
-            foreach (Tween t in tweens) t.killed = true;
-            tweens.Clear();
-            return n;
-        }
     }
 
     /// <summary>The hidden component of "[DOTween]" that advances all tweens each frame.</summary>
@@ -177,16 +159,10 @@ namespace DG.Tweening
             });
         }
 
-        /// <summary>LocalAxisAdd turns the local rotation further by the given euler angles; Fast turns to them.</summary>
-        public static Tween DORotate(this Transform tr, Vector3 euler, float duration, RotateMode mode = RotateMode.Fast)
+        /// <summary>LocalAxisAdd, the one mode the scripts use: turns the local rotation further by the euler angles.</summary>
+        public static Tween DORotate(this Transform tr, Vector3 euler, float duration, RotateMode mode)
         {
-            if (mode == RotateMode.LocalAxisAdd)
-                return new Tween(tr, duration, () => { Quaternion from = tr.localRotation; return e => tr.localRotation = from * Quaternion.Euler(euler * e); });
-            return new Tween(tr, duration, () =>
-            {
-                Quaternion from = tr.rotation, to = Quaternion.Euler(euler);
-                return e => tr.rotation = Quaternion.Slerp(from, to, e);
-            });
+            return new Tween(tr, duration, () => { Quaternion from = tr.localRotation; return e => tr.localRotation = from * Quaternion.Euler(euler * e); });
         }
 
         public static Tween DOLocalRotateQuaternion(this Transform tr, Quaternion to, float duration)
@@ -292,17 +268,13 @@ namespace DG.Tweening
     {
         public DOTweenAnimationType animationType = DOTweenAnimationType.LocalMove;
         public Vector3 endValueV3;
-        public bool isRelative;          // end value added to the start value
         public float duration = 1f;
         public float delay;
         public Ease easeType = Ease.OutQuad;
         public int loops = 1;            // -1 = forever
         public LoopType loopType = LoopType.Restart;
-        public bool autoPlay;            // plays in Start when set
 
         Tween tween;
-
-        void Start() { if (autoPlay) DOPlay(); }
 
         public void DOPlay()
         {
@@ -313,10 +285,9 @@ namespace DG.Tweening
             tween = new Tween(tr, duration, () =>
             {
                 Vector3 from = scale ? tr.localScale : tr.localPosition;
-                Vector3 to = isRelative ? from + endValueV3 : endValueV3;
                 return e =>
                 {
-                    Vector3 v = from + (to - from) * e;
+                    Vector3 v = from + (endValueV3 - from) * e;
                     if (scale) tr.localScale = v; else tr.localPosition = v;
                 };
             }).SetDelay(delay).SetEase(easeType).SetLoops(loops, loopType);

@@ -36,8 +36,6 @@ namespace UnityEngine
         }
 
         public static T Instantiate<T>(T original) where T : Object => Host.Instantiate(original, null, null, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-            => Host.Instantiate(original, position, rotation, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
             => Host.Instantiate(original, position, rotation, parent);
 
@@ -54,7 +52,6 @@ namespace UnityEngine
         public Transform transform { get; }
         public string tag { get; set; } = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] types)
         {
             this.name = name;
@@ -103,7 +100,6 @@ namespace UnityEngine
         public override string name { get => gameObject.name; set => gameObject.name = value; }
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public void SendMessage(string methodName) => gameObject.SendMessage(methodName);
         public void SendMessage(string methodName, object value) => gameObject.SendMessage(methodName, value);
         // Called on the copy that Instantiate makes, to part it from the original's state.
@@ -126,11 +122,6 @@ namespace UnityEngine
             Host.coroutines.Add(c);
             c.Step();
             return c;
-        }
-
-        public void StopAllCoroutines()
-        {
-            foreach (var c in Host.coroutines.Where(c => c.owner == this)) c.done = true;
         }
 
         internal override void OnCopy() { awoken = started = false; }

@@ -21,7 +21,7 @@ namespace UnityEngine
         public static void LogError(object message) => Console.WriteLine("error: " + message);
     }
 
-    public enum KeyCode { None, Escape, Space, Return }
+    public enum KeyCode { None, Escape }
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
     public struct Touch
@@ -129,12 +129,7 @@ namespace UnityEngine
             Values[key] = value;
             Save();
         }
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
-        }
-        public static void Save()
+        static void Save()
         {
             if (Host.PrefsPath != null) File.WriteAllLines(Host.PrefsPath, Values.Select(p => p.Key + "=" + p.Value));
         }
