@@ -14,6 +14,7 @@ public class SoundManager : MonoBehaviour
     static SoundManager instance;
     AudioSource music;
     AudioSource sfx;
+    AudioSource drag;
 
     void Awake()
     {
@@ -27,6 +28,7 @@ public class SoundManager : MonoBehaviour
         music = gameObject.AddComponent<AudioSource>();
         music.loop = true;
         sfx = gameObject.AddComponent<AudioSource>();
+        drag = gameObject.AddComponent<AudioSource>();
     }
 
     AudioClip Find(string clipName)
@@ -53,12 +55,16 @@ public class SoundManager : MonoBehaviour
     public static void PlaySfxClip(AudioClip clip) { Play(clip, 1f); }
 
     /// <summary>
-    /// Called every drag frame: starts the clip only when it is not already playing.
+    /// Called every drag frame, on a source of its own: starts the clip only when it is not
+    /// already playing, and StopSfxNow stops it.
     /// </summary>
     public static void PlaySfxInDrag(AudioClip clip)
     {
-        if (instance != null && !(instance.sfx.isPlaying && instance.sfx.clip == clip))
-            Play(clip, 1f);
+        if (instance != null && clip != null && !(instance.drag.isPlaying && instance.drag.clip == clip))
+        {
+            instance.drag.clip = clip;
+            instance.drag.Play();
+        }
     }
 
     static void Play(AudioClip clip, float volume)
@@ -75,7 +81,11 @@ public class SoundManager : MonoBehaviour
         if (instance != null)
             instance.sfx.Stop();
     }
-    public static void StopSfxNow() { StopSfx(); }
+    public static void StopSfxNow()
+    {
+        if (instance != null)
+            instance.drag.Stop();
+    }
 
     /// <summary>
     /// Loops the named music; music already playing that clip goes on uninterrupted.
