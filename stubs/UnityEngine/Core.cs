@@ -135,42 +135,29 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
+    // Runs its routine a step a frame after Update: `yield return null` waits a frame and
+    // WaitForSeconds waits on game time; it ends with its behaviour's object.
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
-        readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        readonly IEnumerator routine;
         internal readonly int startFrame = Time.frameCount;
         internal bool done;
         double resumeAt;
-        Coroutine awaited;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            stack.Push(routine);
+            this.routine = routine;
         }
 
         internal void Step()
         {
             if (owner == null || !owner.gameObject.activeInHierarchy) done = true;
-            if (done || Host.time < resumeAt - 1e-6 || (awaited != null && !awaited.done)) return;
-            while (true)
-            {
-                var top = stack.Peek();
-                if (!Host.Guard(top.MoveNext, owner, "coroutine"))
-                {
-                    stack.Pop();
-                    if (stack.Count == 0) { done = true; return; }
-                    continue;
-                }
-                switch (top.Current)
-                {
-                    case WaitForSeconds w: resumeAt = Host.time + w.seconds; return;
-                    case IEnumerator e: stack.Push(e); continue;
-                    case Coroutine c: awaited = c; return;
-                    default: return;
-                }
-            }
+            if (done || Host.time < resumeAt - 1e-6) return;
+            bool more = false;
+            if (!Host.Guard(() => more = routine.MoveNext(), owner, "coroutine") || !more) done = true;
+            else if (routine.Current is WaitForSeconds w) resumeAt = Host.time + w.seconds;
         }
     }
 

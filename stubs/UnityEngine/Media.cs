@@ -49,8 +49,6 @@ namespace UnityEngine
 
         public void Play() => PlayDelayed(0);
         public void PlayDelayed(float delay) => Begin(clip, delay);
-        public void PlayOneShot(AudioClip oneShot) => Begin(oneShot, 0);
-        public void PlayOneShot(AudioClip oneShot, float volumeScale) => Begin(oneShot, 0);
         public void Stop() => endsAt = double.NegativeInfinity;
 
         void Begin(AudioClip c, float delay)
