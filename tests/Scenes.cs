@@ -124,7 +124,9 @@ public class SceneJobs : Play
     public void MakingASlimeFromGlueToTheSelection()
     {
         Consent("ActivityScreen2");
-        Run("wait 3.2");
+        Run("wait 1.5");
+        At("GlueHand", -12, 0.14f);
+        Run("wait 1.7");
         At("GlueHand", -2.71f, 0.14f);
         Run("tap GlueHand", "wait 2.1", "tap GlueHand", "wait 4.6");
         Assert.Equal(0.66f, Find("BGlue").transform.localScale.x, 3);
@@ -247,7 +249,9 @@ public class SceneJobs : Play
         Run("tap RestBtn", "wait 3");
         Assert.True(Get<cs2dButton>("Hand1").enabled);
         Assert.Equal(0, Get<Image>("InnerBar").fillAmount, 3);
-        for (int i = 0; i < 17; i++) Run("tap Hand1");
+        for (int i = 0; i < 16; i++) Run("tap Hand1");
+        Assert.Equal(0, Find("JelSet").transform.childCount);
+        Run("tap Hand1");
         Assert.DoesNotContain("ad: interstitial", Log());
         Assert.Equal(5, Find("JelSet").transform.childCount);
     }
