@@ -39,8 +39,6 @@ public static class AppLovin
     {
         void Update()
         {
-            if (!enabled) return;
-            enabled = false;
             Send("HIDDENINTER");
             Destroy(gameObject);
         }

@@ -35,9 +35,11 @@ namespace UnityEngine
         static int fingers;
 
         // Every active object of the running scenes, parents before children.
-        internal static IEnumerable<GameObject> Live()
+        internal static IEnumerable<GameObject> Live() => Scenes(true);
+
+        static IEnumerable<GameObject> Scenes(bool activeOnly)
         {
-            IEnumerable<GameObject> Walk(GameObject g) => g.activeInHierarchy
+            IEnumerable<GameObject> Walk(GameObject g) => !activeOnly || g.activeInHierarchy
                 ? new[] { g }.Concat(g.transform.children.ToList().SelectMany(c => Walk(c.gameObject))) : Enumerable.Empty<GameObject>();
             return roots.Where(g => !g.asset).ToList().SelectMany(Walk);
         }
@@ -53,11 +55,7 @@ namespace UnityEngine
         }
 
         // An object of the running scenes by name, active or not.
-        public static GameObject FindAny(string name)
-        {
-            IEnumerable<GameObject> Walk(GameObject g) => new[] { g }.Concat(g.transform.children.SelectMany(c => Walk(c.gameObject)));
-            return roots.Where(g => !g.asset).SelectMany(Walk).FirstOrDefault(g => g.name == name);
-        }
+        public static GameObject FindAny(string name) => Scenes(false).FirstOrDefault(g => g.name == name);
 
         public static void LoadScene(string name)
         {
