@@ -129,6 +129,7 @@ public class Drag : MonoBehaviour {
 					GameObject.Find ("NextBtn").transform.DOLocalMove (new Vector2 (2.19f, -2.13f), 1f).SetDelay(1f);
 							SoundManager.StopSfx ();
 							FindObjectOfType<SlimeScene2> ().HideBar ();
+							return;
 						}
 					}
 				// Each progressing frame adds 0.1, so the bar is full after 600 frames (60 / 0.1);

@@ -152,7 +152,7 @@ public class SceneJobs : Play
         Run("down MHand1", "move 1 -3 2", "move -1 -3 2", "move 1 -3 2", "up", "wait 2.1");
         Assert.Null(Get<Drag>("MHand1"));
         At("NextBtn", 2.19f, -2.13f);
-        Log();
+        Assert.DoesNotContain("error:", Log());
         Run("tap NextBtn", "wait 0.2");
         Assert.Equal(1, Get<Image>("LoadingImg").color.a, 3);
         Run("wait 1.9");
