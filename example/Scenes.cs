@@ -87,6 +87,7 @@ public static class Scenes
         pulse.loopType = LoopType.Yoyo;
         Pic("Title", 0, 2).AddComponent<_2dxFX_Slim>().TurnToLiquid = 1;
         var policy = Obj("Policy", 0, 0).AddComponent<Policy>();
+        policy.account = Policy.Acount.nafaygames;
         Set(policy, "MainMenuSceneNumber", 2);
         Set(policy, "MainMenuSceneName", 2);
         Button("PrivacyPolicy", -6, -4, policy.PrivacyPolicy);

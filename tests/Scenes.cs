@@ -100,14 +100,14 @@ public class SceneJobs : Play
     {
         Run("scene StartScreen1", "tap PrivacyPolicy", "tap TermsAndCondition");
         var log = Log();
-        Assert.DoesNotContain("open:", log);
-        Assert.Contains("Please! Select Account", log);
-        var policy = Get<Policy>("Policy");
-        policy.account = Policy.Acount.nafaygames;
-        Run("tap PrivacyPolicy", "tap TermsAndCondition");
-        log = Log();
         Assert.Contains("open: http://www.foxtrot-apps.example/privacy-policy/", log);
         Assert.Contains("open: http://www.foxtrot-apps.example/terms-and-conditions/", log);
+        var policy = Get<Policy>("Policy");
+        policy.account = Policy.Acount.None;
+        Run("tap PrivacyPolicy", "tap TermsAndCondition");
+        log = Log();
+        Assert.DoesNotContain("open:", log);
+        Assert.Contains("Please! Select Account", log);
         policy.account = Policy.Acount.calderia;
         Run("tap TermsAndCondition");
         Assert.DoesNotContain("open:", Log());
