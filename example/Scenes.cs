@@ -89,7 +89,7 @@ public static class Scenes
         var policy = Obj("Policy", 0, 0).AddComponent<Policy>();
         policy.account = Policy.Acount.nafaygames;
         Set(policy, "MainMenuSceneNumber", 2);
-        Set(policy, "MainMenuSceneName", 2);
+        Set(policy, "MainMenuSceneName", "ActivityScreen2");
         Button("PrivacyPolicy", -6, -4, policy.PrivacyPolicy);
         Button("TermsAndCondition", -4, -4, policy.TermsAndCondition);
         Button("LetsPlay", 6, -4, policy.LetsPlay);

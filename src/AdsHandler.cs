@@ -101,7 +101,11 @@ public class AdsHandler : MonoBehaviour
         if (UnityEngine.Advertisements.Advertisement.isSupported)
         {
 
+#if UNITY_IOS
+            UnityEngine.Advertisements.Advertisement.Initialize(UnityIOS, TestMode);
+#else
             UnityEngine.Advertisements.Advertisement.Initialize(UnityAndroid, TestMode);
+#endif
         }
     }
 
@@ -138,6 +142,10 @@ public class AdsHandler : MonoBehaviour
             };
 
             Advertisement.Show("rewardedVideo", options);
+        }
+        else
+        {
+            onVideoPlayed(false);
         }
     }
     // Unity Ad End

@@ -37,6 +37,10 @@ public class Drag : MonoBehaviour {
             gameObject.transform.Rotate (new Vector3(0, 0, 45));
 		}
 
+        if (transform.name == "Spray") {
+            gameObject.transform.Rotate (new Vector3(0, 0, 45));
+		}
+
         if (transform.name == "BotleColor") {
 			FindObjectOfType<SlimeScene2> ().PanelOff ();
 		}
@@ -81,7 +85,8 @@ public class Drag : MonoBehaviour {
             if (gameObject.transform.position.x > -3 && gameObject.transform.position.x < 3 && gameObject.transform.position.y > -3 && gameObject.transform.position.y < 2f) {
                 FindObjectOfType<SlimeScene2> ().ColorDrop ();
                 // The colour drops once; removing Drag stops repeat calls and any further
-                // dragging.
+                // dragging, and OnMouseUp no longer comes, so the cursor is shown here.
+                Cursor.visible = true;
                 Destroy (gameObject.GetComponent<Drag>());
             }
         }
@@ -93,6 +98,7 @@ public class Drag : MonoBehaviour {
 				if (GameObject.Find ("TrayCream").transform.localScale.x < 1) {
 					GameObject.Find ("TrayCream").transform.localScale = new Vector2 (GameObject.Find ("TrayCream").transform.localScale.x + 0.003f, GameObject.Find ("TrayCream").transform.localScale.y + 0.003f);
 				} else {
+					Cursor.visible = true;
 					Destroy (gameObject.GetComponent<Drag> ());
 				}
 			}
@@ -129,6 +135,7 @@ public class Drag : MonoBehaviour {
 					GameObject.Find ("NextBtn").transform.DOLocalMove (new Vector2 (2.19f, -2.13f), 1f).SetDelay(1f);
 							SoundManager.StopSfx ();
 							FindObjectOfType<SlimeScene2> ().HideBar ();
+							OnMouseUp ();
 							return;
 						}
 					}
@@ -166,6 +173,9 @@ public class Drag : MonoBehaviour {
 							GameObject.Find ("NextBtn").transform.DOLocalMove (new Vector2 (2.19f, -2.13f), 1f).SetDelay(1f);
 							GameObject.Find ("StarParicle").GetComponent<ParticleSystem> ().Play ();
 						}
+						// OnMouseUp no longer comes once Drag is removed, so its steps run here.
+						OnMouseUp ();
+						return;
 					}
 				}
 
@@ -199,6 +209,8 @@ public class Drag : MonoBehaviour {
 						} else {
 							GameObject.Find ("NextBtn").transform.DOLocalMove (new Vector2 (2.19f, -2.13f), 1f).SetDelay(1f);
 						}
+						OnMouseUp ();
+						return;
 					}
 				}
 
@@ -218,6 +230,7 @@ public class Drag : MonoBehaviour {
         }
 
         if (transform.name == "Mold") {
+            gameObject.transform.Rotate (new Vector3(0, 0, -45));
             // A mould dropped outside x -2..2, y -3.5..-0.5 returns to its rest spot and its
             // shadow reappears.
             if (!(gameObject.transform.position.x > -2) || !(gameObject.transform.position.x < 2) || !(gameObject.transform.position.y > -3.5f) || !(gameObject.transform.position.y < -.5f)) {
@@ -227,8 +240,7 @@ public class Drag : MonoBehaviour {
         }
 
         if (transform.name == "Spray") {
-            // Undoes a 45 degree tilt that the shown code never applies to Spray, so each release
-            // rotates it further.
+            // Undoes the 45 degree tilt of the grab.
             gameObject.transform.Rotate (new Vector3(0, 0, -45));
 			gameObject.transform.DOLocalMove (new Vector2 (1.75f, 1f), 0.3f);
 			GameObject.Find ("SprayParticle").GetComponent<ParticleSystem>().Stop ();

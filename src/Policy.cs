@@ -13,7 +13,7 @@ public class Policy : MonoBehaviour
     /// Read only when CallSceneWithName is true.
     /// </summary>
     [SerializeField]
-   int MainMenuSceneName;
+   string MainMenuSceneName;
 
     [SerializeField]
     bool CallSceneWithName;

@@ -56,9 +56,9 @@ public class Screen3 : MonoBehaviour
             GameObject.Find("MBMix2").GetComponent<_2dxFX_Jelly>().Heat -= Time.deltaTime;
         }
 
-        // The Android back key arrives as Escape. GetKey is true on every frame it is held, so the
-        // load can be asked for more than once.
-        if (Input.GetKey(KeyCode.Escape))
+        // The Android back key arrives as Escape. GetKeyDown is true only on the frame it is
+        // pressed, so the load is asked for once.
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             ADMETHODS.LoadScene("SlimeSelection");
         }
@@ -157,6 +157,8 @@ public class Screen3 : MonoBehaviour
             Bar.SetActive(false);
 
             BtnCall();
+
+            SoundManager.PlaySfx("SlimeBreak");
         }
 
         PlaySound();
@@ -194,29 +196,29 @@ public class Screen3 : MonoBehaviour
         // Moving JelSet onto the slime first makes each piece, spawned at local zero, start from
         // where the slime is.
         GameObject.Find("JelSet").transform.position = GameObject.Find("MBMix2").transform.position;
-        genInstance = Instantiate(ins, Vector2.zero, Quaternion.identity, GameObject.Find("JelSet").transform);
+        genInstance = Instantiate(ins, GameObject.Find("JelSet").transform.position, Quaternion.identity, GameObject.Find("JelSet").transform);
         genInstance.GetComponent<SpriteRenderer>().sprite = BowlColorLayer[GameManager.Instance.ItemColorSelect - 1];
         // The five pieces use x ranges that run from left to right, so the burst spreads across
         // the slime.
         genInstance.transform.DOLocalJump(
             new Vector3(UnityEngine.Random.Range(-3.0f, -1.5f), UnityEngine.Random.Range(-1f, 1f)), 2, 1, 1);
 
-        genInstance = Instantiate(ins, Vector2.zero, Quaternion.identity, GameObject.Find("JelSet").transform);
+        genInstance = Instantiate(ins, GameObject.Find("JelSet").transform.position, Quaternion.identity, GameObject.Find("JelSet").transform);
         genInstance.GetComponent<SpriteRenderer>().sprite = BowlColorLayer[GameManager.Instance.ItemColorSelect - 1];
         genInstance.transform.DOLocalJump(
             new Vector3(UnityEngine.Random.Range(-2f, -1f), UnityEngine.Random.Range(-1f, 2f)), 2, 1, 1);
 
-        genInstance = Instantiate(ins, Vector2.zero, Quaternion.identity, GameObject.Find("JelSet").transform);
+        genInstance = Instantiate(ins, GameObject.Find("JelSet").transform.position, Quaternion.identity, GameObject.Find("JelSet").transform);
         genInstance.GetComponent<SpriteRenderer>().sprite = BowlColorLayer[GameManager.Instance.ItemColorSelect - 1];
         genInstance.transform.DOLocalJump(
             new Vector3(UnityEngine.Random.Range(-0.5f, 0.5f), UnityEngine.Random.Range(-1f, 2f)), 2, 1, 1);
 
-        genInstance = Instantiate(ins, Vector2.zero, Quaternion.identity, GameObject.Find("JelSet").transform);
+        genInstance = Instantiate(ins, GameObject.Find("JelSet").transform.position, Quaternion.identity, GameObject.Find("JelSet").transform);
         genInstance.GetComponent<SpriteRenderer>().sprite = BowlColorLayer[GameManager.Instance.ItemColorSelect - 1];
         genInstance.transform.DOLocalJump(
             new Vector3(UnityEngine.Random.Range(1f, 2f), UnityEngine.Random.Range(-1f, 2f)), 2, 1, 1);
 
-        genInstance = Instantiate(ins, Vector2.zero, Quaternion.identity, GameObject.Find("JelSet").transform);
+        genInstance = Instantiate(ins, GameObject.Find("JelSet").transform.position, Quaternion.identity, GameObject.Find("JelSet").transform);
         genInstance.GetComponent<SpriteRenderer>().sprite = BowlColorLayer[GameManager.Instance.ItemColorSelect - 1];
         genInstance.transform.DOLocalJump(
             new Vector3(UnityEngine.Random.Range(2f, 3f), UnityEngine.Random.Range(-1f, 2f)), 2, 1, 1);

@@ -116,9 +116,9 @@ public class Screen4 : MonoBehaviour
                 }
             }
         }
-        // GetKey is true on every frame the key is held, so the scene load can be requested more
-        // than once.
-        if (Input.GetKey(KeyCode.Escape))
+        // GetKeyDown is true only on the frame the key is pressed, so the scene load is requested
+        // once.
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             ADMETHODS.LoadScene("SlimeSelection");
         }
@@ -176,23 +176,23 @@ public class Screen4 : MonoBehaviour
     void Blast()
     {
         GameObject.Find("JelSet").transform.position = GameObject.Find("MBMix3").transform.position;
-        genInstance = Instantiate(ins, Vector2.zero, Quaternion.identity, GameObject.Find("JelSet").transform);
+        genInstance = Instantiate(ins, GameObject.Find("JelSet").transform.position, Quaternion.identity, GameObject.Find("JelSet").transform);
         genInstance.GetComponent<SpriteRenderer>().sprite = SlimeBigLayer[GameManager.Instance.ItemColorSelect - 1];
         genInstance.transform.DOLocalJump(new Vector3(Random.Range(-3, -1.5f), Random.Range(-1f, 1f), 0), 2, 1, 1);
 
-        genInstance = Instantiate(ins, Vector2.zero, Quaternion.identity, GameObject.Find("JelSet").transform);
+        genInstance = Instantiate(ins, GameObject.Find("JelSet").transform.position, Quaternion.identity, GameObject.Find("JelSet").transform);
         genInstance.GetComponent<SpriteRenderer>().sprite = SlimeBigLayer[GameManager.Instance.ItemColorSelect - 1];
         genInstance.transform.DOLocalJump(new Vector3(Random.Range(-2f, -1f), Random.Range(-1f, 2f), 0), 2, 1, 1);
 
-        genInstance = Instantiate(ins, Vector2.zero, Quaternion.identity, GameObject.Find("JelSet").transform);
+        genInstance = Instantiate(ins, GameObject.Find("JelSet").transform.position, Quaternion.identity, GameObject.Find("JelSet").transform);
         genInstance.GetComponent<SpriteRenderer>().sprite = SlimeBigLayer[GameManager.Instance.ItemColorSelect - 1];
         genInstance.transform.DOLocalJump(new Vector3(Random.Range(-.5f, .5f), Random.Range(-1f, 2f), 0), 2, 1, 1);
 
-        genInstance = Instantiate(ins, Vector2.zero, Quaternion.identity, GameObject.Find("JelSet").transform);
+        genInstance = Instantiate(ins, GameObject.Find("JelSet").transform.position, Quaternion.identity, GameObject.Find("JelSet").transform);
         genInstance.GetComponent<SpriteRenderer>().sprite = SlimeBigLayer[GameManager.Instance.ItemColorSelect - 1];
         genInstance.transform.DOLocalJump(new Vector3(Random.Range(1f, 2), Random.Range(-1f, 2f), 0), 2, 1, 1);
 
-        genInstance = Instantiate(ins, Vector2.zero, Quaternion.identity, GameObject.Find("JelSet").transform);
+        genInstance = Instantiate(ins, GameObject.Find("JelSet").transform.position, Quaternion.identity, GameObject.Find("JelSet").transform);
         genInstance.GetComponent<SpriteRenderer>().sprite = SlimeBigLayer[GameManager.Instance.ItemColorSelect - 1];
         genInstance.transform.DOLocalJump(new Vector3(Random.Range(2f, 3), Random.Range(-1f, 2f), 0), 2, 1, 1);
     }
@@ -336,9 +336,8 @@ public class Screen4 : MonoBehaviour
                                         count++;
                                     }
 
-                                    // Here the fill divides by 20, while the cap and Update divide
-                                    // by 50, so after 20 taps this bar shows full.
-                                    GameObject.Find("InnerBar").GetComponent<Image>().DOFillAmount(count / 20f, 0.5f);
+                                    // The fill divides by 50, as the cap and Update do.
+                                    GameObject.Find("InnerBar").GetComponent<Image>().DOFillAmount(count / 50f, 0.5f);
                                     GameObject.Find("SlimePunch").GetComponent<AudioSource>().Play();
                                 }
                                 else

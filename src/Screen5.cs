@@ -35,7 +35,7 @@ public class Screen5 : MonoBehaviour
     void Update()
     {
         
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             ADMETHODS.LoadScene("SlimeSelection");
         }

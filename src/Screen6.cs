@@ -94,9 +94,9 @@ public class Screen6 : MonoBehaviour
                                 containInstance.GetComponent<SpriteRenderer>().sprite = SingleFinger[GameManager.Instance.ItemColorSelect - 1];
                                 containInstance.GetComponent<SpriteRenderer>().DOColor(new Color(1.0f, 1.0f, 1.0f, 1.0f), 0.5f);
 
-                                // Unlike Box1, both tweens of this hand end in JellyOff, so Box2
-                                // taps never turn the jelly on themselves.
-                                GameObject.Find("Hand1").transform.DOLocalMove(mousePos, 0.5f, false).OnComplete(JellyOff);
+                                // As with Box1, the hand turns the jelly on when it arrives and off
+                                // when it has risen.
+                                GameObject.Find("Hand1").transform.DOLocalMove(mousePos, 0.5f, false).OnComplete(JellyMove);
                                 GameObject.Find("Hand1").transform.DOLocalMove(new Vector3(mousePos.x, mousePos.y +2f, 0.0f), 1f, false).SetDelay(0.5f).OnComplete(JellyOff);
                                 GameObject.Find("MBMix1").transform.DOScale(new Vector3(0.6f, 0.6f, 0.0f), 1f).SetDelay(0.5f);
                                 containInstance.transform.DOScale(0.5f, 1f).SetDelay(0.5f);
@@ -122,7 +122,7 @@ public class Screen6 : MonoBehaviour
                 }
             }
         }
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             ADMETHODS.LoadScene("SlimeSelection");
         }

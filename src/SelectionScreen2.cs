@@ -30,7 +30,7 @@ public class SelectionScreen2 : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             ADMETHODS.LoadScene(2);
         }

@@ -51,9 +51,8 @@ public class  TouchMasking : MonoBehaviour
                     // Disabling the collider keeps raycasts off this target, so each counts once.
                     hit.transform.gameObject.GetComponent<BoxCollider>().enabled=false;
                     maskNum++;
-                    // With TotalMaskNumber 5, the message goes on the sixth hit and each later
-                    // one.
-                    if (maskNum > TotalMaskNumber)
+                    // With TotalMaskNumber 5, the message goes on the fifth mask.
+                    if (maskNum >= TotalMaskNumber)
                     {
                         reciverObject.SendMessage(MethodName);
                     }

@@ -204,13 +204,13 @@ public class Parts : Play
     // 14. TouchMasking
 
     [Fact]
-    public void Rubbing_more_than_TotalMaskNumber_masks_sends_the_message()
+    public void Rubbing_TotalMaskNumber_masks_sends_the_message()
     {
         var marks = Obj("Marks");
         Add<AudioSource>("Cream").clip = new AudioClip("Cream", 10);
         for (int i = 1; i <= 3; i++) Obj("Mask" + i, 3 * i - 6, 0, typeof(BoxCollider)).tag = "Mask";
         var rub = Add<TouchMasking>("Rub");
-        (rub.ParentObject, rub.reciverObject, rub.MethodName, rub.TotalMaskNumber) = (marks, Next(), "Drop", 2);
+        (rub.ParentObject, rub.reciverObject, rub.MethodName, rub.TotalMaskNumber) = (marks, Next(), "Drop", 3);
         rub.Mask = Host.Prefab("Mark", typeof(SpriteRenderer));
         Run("down Mask1", "move 0 0 0.3", "move -3 0 0.3", "wait 1.2"); // two masks, each rubbed twice
         Near(0, 8, rub.reciverObject);

@@ -115,7 +115,7 @@ public class SceneJobs : Play
         Assert.Equal("ActivityScreen2", Scene);
         Run("scene StartScreen1");
         Set(Get<Policy>("Policy"), "CallSceneWithName", true);
-        Set(Get<Policy>("Policy"), "MainMenuSceneName", 3);
+        Set(Get<Policy>("Policy"), "MainMenuSceneName", "SlimeSelection2");
         Run("tap LetsPlay");
         Assert.Equal("SlimeSelection2", Scene);
     }
@@ -238,7 +238,9 @@ public class SceneJobs : Play
         Assert.Equal(1, Get<Image>("InnerBar").fillAmount, 3);
         Assert.Equal(0, Find("JelSet").transform.childCount);
         Assert.DoesNotContain("ad: interstitial", Log());
-        Run("tap Hand2", "wait 0.1");
+        Run("tap Hand2");
+        Assert.InRange(Find("JelSet").transform.GetChild(0).position.y, -1.4f, -0.9f);
+        Run("wait 0.1");
         Assert.Equal(5, Find("JelSet").transform.childCount);
         Assert.False(Get<cs2dButton>("Hand1").enabled);
         Assert.Contains("ad: interstitial Unity", Log());
@@ -291,7 +293,9 @@ public class SceneJobs : Play
         Assert.Equal("FrontColorSpriteClick6", Find("JelClickSet").transform.GetChild(1).GetComponent<SpriteRenderer>().sprite.name);
         for (int i = 0; i < 48; i++) Run("touch Box" + (i % 4 + 1));
         Assert.Equal(50, Find("JelClickSet").transform.childCount);
-        Run("touch Box2", "wait 0.1");
+        Run("touch Box2");
+        Assert.InRange(Find("JelSet").transform.GetChild(0).position.y, -1.4f, -0.9f);
+        Run("wait 0.1");
         Assert.Equal(0, Find("JelClickSet").transform.childCount);
         Assert.Equal(5, Find("JelSet").transform.childCount);
         Assert.False(Find("Bar").activeSelf);
@@ -334,7 +338,11 @@ public class SceneJobs : Play
         Run("tap Box1", "tap Box1", "wait 0.6");
         Assert.Equal(1, Find("ClickSet").transform.childCount);
         Assert.True(Get<_2dxFX_Jelly>("MBMix3").enabled);
-        Run("tap Box2", "wait 2.6");
+        Run("wait 1");
+        Assert.False(Get<_2dxFX_Jelly>("MBMix3").enabled);
+        Run("tap Box2", "wait 0.6");
+        Assert.True(Get<_2dxFX_Jelly>("MBMix3").enabled);
+        Run("wait 2");
         Assert.Equal(2, Find("ClickSet").transform.childCount);
         for (int i = 0; i < 14; i++) Run("tap Box1", "tap Box2", "wait 2.6");
         Assert.Equal(1, Get<Image>("InnerBar").fillAmount, 3);

@@ -21,7 +21,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> roots = new List<GameObject>();
         internal static readonly List<Object> destroyQueue = new List<Object>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysBefore = new HashSet<KeyCode>();
         internal static readonly List<Touch> touches = new List<Touch>();
         internal static double time;
         internal static string sceneName = "", pendingScene;
@@ -123,6 +123,7 @@ namespace UnityEngine
             coroutines.Clear();
             destroyQueue.Clear();
             keys.Clear();
+            keysBefore.Clear();
             touches.Clear();
             time = 0;
             Time.timeScale = 1;
@@ -134,6 +135,8 @@ namespace UnityEngine
 
         static void ReadInput()
         {
+            keysBefore.Clear();
+            keysBefore.UnionWith(keys);
             keys.Clear();
             keys.UnionWith(keysWanted);
             keysWanted.Clear();

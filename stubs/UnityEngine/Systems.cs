@@ -37,6 +37,7 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) => button == 0 && Host.held;
         public static bool GetMouseButtonDown(int button) => button == 0 && Host.held && Host.pressFrame == Time.frameCount;
         public static bool GetKey(KeyCode key) => Host.keys.Contains(key);
+        public static bool GetKeyDown(KeyCode key) => Host.keys.Contains(key) && !Host.keysBefore.Contains(key);
         public static int touchCount => Host.touches.Count;
         public static Touch[] touches => Host.touches.ToArray();
     }
