@@ -8,12 +8,12 @@ public static class ADMETHODS
 {
     public static void LoadScene(string name) { SceneManager.LoadScene(name); }
     public static void LoadScene(int index) { SceneManager.LoadScene(index); }
-    public static void NOP(string url) { Application.OpenURL(url); }
+    public static void OpenURL(string url) { Application.OpenURL(url); }
 
     /// <summary>
     /// Shows the interstitial of advertiser 0, AdMob; nothing waits for it to close.
     /// </summary>
-    public static void adlog()
+    public static void ShowAdmobInterstitial()
     {
         Advertisements.Instance.GetInterstitialAdvertisers()[0].advertiserScript.ShowInterstitial(() => { });
     }

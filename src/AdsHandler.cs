@@ -88,7 +88,7 @@ public class AdsHandler : MonoBehaviour
     }
     public void ShowIntestitialAdmob()
     {
-        ADMETHODS.adlog();
+        ADMETHODS.ShowAdmobInterstitial();
     }
     //Intestitial ADS End
 

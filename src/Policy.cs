@@ -58,39 +58,39 @@ public class Policy : MonoBehaviour
         {
 
           
-            ADMETHODS.NOP("http://www.alpha-studio.example/privacy-policy/");
+            ADMETHODS.OpenURL("http://www.alpha-studio.example/privacy-policy/");
             Debug.Log("alphastudio");
         }
         else if (account == Acount.shafaylabs)
         {
 
-            ADMETHODS.NOP("http://bravo-works.example/privacy-policy.htm");
+            ADMETHODS.OpenURL("http://bravo-works.example/privacy-policy.htm");
         }
         else if (account == Acount.quaravia)
         {
-            ADMETHODS.NOP("http://www.charlie-play.example/privacy-policy/");
+            ADMETHODS.OpenURL("http://www.charlie-play.example/privacy-policy/");
         }
         else if (account == Acount.obvolin)
         {
-            ADMETHODS.NOP("http://www.delta-interactive.example/privacy-policy/");
+            ADMETHODS.OpenURL("http://www.delta-interactive.example/privacy-policy/");
         }
         else if (account == Acount.torsara)
         {
-            ADMETHODS.NOP("http://www.echo-arcade.example/privacy-policy");
+            ADMETHODS.OpenURL("http://www.echo-arcade.example/privacy-policy");
 
 
         }
         else if (account == Acount.nafaygames)
         {
-            ADMETHODS.NOP("http://www.foxtrot-apps.example/privacy-policy/");
+            ADMETHODS.OpenURL("http://www.foxtrot-apps.example/privacy-policy/");
         }
         else if (account == Acount.minonia)
         {
-            ADMETHODS.NOP("https://www.golf-media.example/privacy-policy/");
+            ADMETHODS.OpenURL("https://www.golf-media.example/privacy-policy/");
         }
         else if (account == Acount.minedor)
         {
-            ADMETHODS.NOP("http://www.hotel-group.example/privacy-policy.html");
+            ADMETHODS.OpenURL("http://www.hotel-group.example/privacy-policy.html");
         }
         else if (account == Acount.daltelin)
         { 
@@ -115,7 +115,7 @@ public class Policy : MonoBehaviour
         else if (account == Acount.shafaylabs)
         {
 
-            ADMETHODS.NOP("http://www.bravo-works.example/terms-and-conditions/");
+            ADMETHODS.OpenURL("http://www.bravo-works.example/terms-and-conditions/");
         }
         else if (account == Acount.quaravia)
         {
@@ -123,7 +123,7 @@ public class Policy : MonoBehaviour
         else if (account == Acount.obvolin)
         {
 
-            ADMETHODS.NOP("http://www.delta-interactive.example/terms-and-conditions/");
+            ADMETHODS.OpenURL("http://www.delta-interactive.example/terms-and-conditions/");
         }
         else if (account == Acount.torsara)
         {
@@ -132,18 +132,18 @@ public class Policy : MonoBehaviour
         }
         else if (account == Acount.nafaygames)
         {
-            ADMETHODS.NOP("http://www.foxtrot-apps.example/terms-and-conditions/");
+            ADMETHODS.OpenURL("http://www.foxtrot-apps.example/terms-and-conditions/");
         }
         else if (account == Acount.minonia)
         {
-            ADMETHODS.NOP("https://www.golf-media.example/terms-and-conditions/");
+            ADMETHODS.OpenURL("https://www.golf-media.example/terms-and-conditions/");
         }
         else if (account == Acount.minedor)
         {
         }
         else if (account == Acount.daltelin)
         {
-            ADMETHODS.NOP("http://www.india-soft.example/terms-and-conditions/");
+            ADMETHODS.OpenURL("http://www.india-soft.example/terms-and-conditions/");
         }
     }
     public void LetsPlay()

@@ -268,7 +268,7 @@ public class Screen3 : MonoBehaviour
     public void Rate()
     {
         SoundManager.PlaySfx("SlimePunch");
-        ADMETHODS.NOP("https://play.google.com/store/apps/details?id=" + Application.identifier);
+        ADMETHODS.OpenURL("https://play.google.com/store/apps/details?id=" + Application.identifier);
     }
 
     public void Back()

@@ -262,7 +262,7 @@ public class Screen4 : MonoBehaviour
     {
         SoundManager.PlaySfx("SlimePunch");
         // The store query is built from the running app's identifier.
-        ADMETHODS.NOP("https://play.google.com/store/apps/details?id=" + Application.identifier);
+        ADMETHODS.OpenURL("https://play.google.com/store/apps/details?id=" + Application.identifier);
     }
     public void Back()
     {

@@ -15,7 +15,7 @@ public class SlimeScene2 : MonoBehaviour
     public GameObject LoadingScene;
     public GameObject mixingBar;
 
-    int count, clickClueCount, clickcountWash , clickcountShave;
+    int count, clickGlueCount, clickcountWash , clickcountShave;
     bool isclick, ShaveClick;
 
 
@@ -46,7 +46,7 @@ public class SlimeScene2 : MonoBehaviour
 
 
         count = 0;
-        clickClueCount = 0;
+        clickGlueCount = 0;
         isclick = false;
         ShaveClick = false;
         mixingBar.SetActive(false);
@@ -119,21 +119,21 @@ public class SlimeScene2 : MonoBehaviour
         if (isclick == false)
         {
             isclick = true;
-            clickClueCount++;
+            clickGlueCount++;
             GameObject.Find("GlueHand").GetComponent<cs2dButton>().enabled = false;
             // Only two pours count: the bowl layer scales to 0.33 and then 0.66. From the third
             // click on, isclick stays true and the button stays disabled, so this step stays
             // locked.
-            if (clickClueCount < 3)
+            if (clickGlueCount < 3)
             {
-                GameObject.Find("BGlue").transform.DOScale(0.33f * clickClueCount, 0.5f).SetDelay(0.5f);
+                GameObject.Find("BGlue").transform.DOScale(0.33f * clickGlueCount, 0.5f).SetDelay(0.5f);
                 GameObject.Find("GlueHand").transform.DORotate(new Vector3(0, 0, 30), 0.3f, RotateMode.LocalAxisAdd).SetLoops(6, LoopType.Yoyo);
                 GameObject.Find("GlueParticle").GetComponent<ParticleSystem>().Play();
                 SoundManager.PlaySfx("Glue");
 
                 // The second pour moves the glue hand off screen and brings the hand wash hand in,
                 // 1.5 s later, once the pour animation is done.
-                if (clickClueCount == 2)
+                if (clickGlueCount == 2)
                 {
                     GameObject.Find("GlueHand").transform.DOLocalMove(new Vector2(-12, 0), 1).SetDelay(1.5f);
                     GameObject.Find("HWHand").transform.DOLocalMove(new Vector2(2.71f, 0.14f), 1).SetDelay(1.5f);

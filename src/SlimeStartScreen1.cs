@@ -53,12 +53,12 @@ public class SlimeStartScreen1 : MonoBehaviour
     public void TermCondition()
 	{
 		
-		ADMETHODS.NOP("http://www.slimestudio.example/terms-and-conditions/");
+		ADMETHODS.OpenURL("http://www.slimestudio.example/terms-and-conditions/");
 	}
 	public void Privacy()
 	{
 
-		ADMETHODS.NOP("http://www.slimestudio.example/privacy-policy/");
+		ADMETHODS.OpenURL("http://www.slimestudio.example/privacy-policy/");
 
 	}
 	void Update()

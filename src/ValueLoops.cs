@@ -7,13 +7,13 @@ using UnityStandardAssets.ImageEffects;
 /// </summary>
 public class ValueLoops : MonoBehaviour
 {
-    float trash;
+    float threshold;
     bool maxValue;
 
     void Start()
     {
         // Starts from the threshold set in the Inspector.
-        trash = gameObject.GetComponent<Bloom>().bloomThreshold;
+        threshold = gameObject.GetComponent<Bloom>().bloomThreshold;
     }
 
     /// <summary>
@@ -26,18 +26,18 @@ public class ValueLoops : MonoBehaviour
         {
             if (maxValue)
             {
-                trash -= 0.02f;
-                gameObject.GetComponent<Bloom>().bloomThreshold = trash;
-                if (trash < 0.4f)
+                threshold -= 0.02f;
+                gameObject.GetComponent<Bloom>().bloomThreshold = threshold;
+                if (threshold < 0.4f)
                 {
                     maxValue = false;
                 }
             }
             else
             {
-                trash += 0.02f;
-                gameObject.GetComponent<Bloom>().bloomThreshold = trash;
-                if (trash > 0.7f)
+                threshold += 0.02f;
+                gameObject.GetComponent<Bloom>().bloomThreshold = threshold;
+                if (threshold > 0.7f)
                 {
                     maxValue = true;
                 }
