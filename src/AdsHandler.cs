@@ -339,8 +339,5 @@ public class AdsHandler : MonoBehaviour
         if (string.Equals(ev, "LOADFAILED"))
         {
         }
-
-        double earnings;
-        string network;
     }
 }

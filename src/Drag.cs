@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 
 [RequireComponent(typeof(BoxCollider))]
 public class Drag : MonoBehaviour {

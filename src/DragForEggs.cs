@@ -76,7 +76,7 @@ public class DragForEggs : MonoBehaviour
     int oilComplete;
     private void Awake()
     {
-        camera = Camera.main.GetComponent<Camera>();
+        camera = Camera.main;
     }
     void Start()
     {
@@ -94,7 +94,7 @@ public class DragForEggs : MonoBehaviour
             n = new Vector3(n.x + 0.1f, n.y + 0.1f, 0);
             gameObject.transform.DOScale(n, 1f).SetEase(Ease.InCirc, 1f, 1f).SetLoops(-1, LoopType.Yoyo);
         }
-        camera = Camera.main.GetComponent<Camera>();
+        camera = Camera.main;
     }
 
     void OnMouseDown()
@@ -147,7 +147,7 @@ public class DragForEggs : MonoBehaviour
                     {
                         if (gameObject.transform.position.y < YArea.y)
                         {
-                            gameObject.transform.DOLocalMove(new Vector3(ItemPositionInArea.x, ItemPositionInArea.y, ItemPositionInArea.z), 1f, false).OnComplete(CrackTheEgg);
+                            gameObject.transform.DOLocalMove(ItemPositionInArea, 1f, false).OnComplete(CrackTheEgg);
                             // Disables further drags and drops, so the egg cracks only once.
                             isDragWork = false;
                             return;

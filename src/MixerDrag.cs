@@ -82,7 +82,7 @@ public class MixerDrag : MonoBehaviour {
             // normalizedTime counts whole loops, so this reaches the clip length after one full
             // play. For example, a 2 s clip at 0.75 gives 1.5 s.
             timePlayed = clipLength * animTime; // to Know the Animation time
-            if (!oneTimeonly && timePlayed >= clipInfo[0].clip.length)
+            if (!oneTimeonly && timePlayed >= clipLength)
             {
                 oneTimeonly = true;
                 if (call == ObjectCall.ItemCall)

@@ -309,11 +309,8 @@ public class Screen4 : MonoBehaviour
 
                             case TouchPhase.Ended:
 
-                                // worldDt is computed here, but spawns use the hit object's
-                                // position, so pieces appear at the box centre rather than under
-                                // the finger.
-                                Vector3 cursordt = new Vector3(t.position.x, t.position.y, 11);
-                                Vector3 worldDt = Camera.main.ScreenToWorldPoint(cursordt);
+                                // Spawns use the hit object's position, so pieces appear at the
+                                // box centre rather than under the finger.
 
                                 if (count < 50)
                                 {

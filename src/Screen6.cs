@@ -81,7 +81,7 @@ public class Screen6 : MonoBehaviour
                                 GameObject.Find("MBMix1").transform.DOScale(new Vector3(0.7f, 0.7f, 0.0f), 1f).SetDelay(1.5f).OnComplete(HandOneNotBusy);
                                 count = count + 1;
                                 // Fill is count/30, for example 15 taps gives 0.5.
-                                GameObject.Find("InnerBar").GetComponent<Image>().DOFillAmount((float)count / 30f, 0.5f);
+                                GameObject.Find("InnerBar").GetComponent<Image>().DOFillAmount(count / 30f, 0.5f);
                                 
                             }
                         }
@@ -103,7 +103,7 @@ public class Screen6 : MonoBehaviour
                                 containInstance.transform.DOScale(0.0f, 0.5f).SetDelay(1.5f);
                                 GameObject.Find("MBMix1").transform.DOScale(new Vector3(0.7f, 0.7f, 0.0f), 1f).SetDelay(1.5f).OnComplete(HandTwoNotBusy);
                                 count = count + 1;
-                                GameObject.Find("InnerBar").GetComponent<Image>().DOFillAmount((float)count / 30f, 0.5f);
+                                GameObject.Find("InnerBar").GetComponent<Image>().DOFillAmount(count / 30f, 0.5f);
                                
                             }
                         }
